@@ -46,8 +46,8 @@ namespace CIT216_Final_Project
             // Create new QR code then save it as an image
             AppState.keyword = (BitConverter.ToUInt32(randomBytes, 0) % 1000).ToString();
             Bitmap image = encoder.Encode("http://192.168.101.10:8080/Registration.aspx/" + AppState.keyword);
-            image.Save(QRImagePath + "\\QRimage" + AppState.keyword + ".jpeg", System.Drawing.Imaging.ImageFormat.Jpeg);
-            QRcodeImage.ImageUrl = "Images\\QRimage" + AppState.keyword + ".jpeg";
+            image.Save(QRImagePath + "/QRimage" + AppState.keyword + ".jpeg", System.Drawing.Imaging.ImageFormat.Jpeg);
+            QRcodeImage.ImageUrl = "Images/QRimage" + AppState.keyword + ".jpeg";
             Label1.Text = AppState.keyword;
             Hyperlink.HRef = "http://192.168.101.10:8080/Registration.aspx/" + AppState.keyword;
         }
