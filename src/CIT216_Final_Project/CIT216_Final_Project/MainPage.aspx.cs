@@ -45,11 +45,11 @@ namespace CIT216_Final_Project
                 rng.GetBytes(randomBytes);
             // Create new QR code then save it as an image
             AppState.keyword = (BitConverter.ToUInt32(randomBytes, 0) % 1000).ToString();
-            Bitmap image = encoder.Encode("http://192.168.101.10:8080/Registration.aspx/" + AppState.keyword);
+            Bitmap image = encoder.Encode(System.Configuration.ConfigurationManager.AppSettings["SiteUrl"] + "Registration.aspx/" + AppState.keyword);
             image.Save(QRImagePath + "/QRimage" + AppState.keyword + ".jpeg", System.Drawing.Imaging.ImageFormat.Jpeg);
             QRcodeImage.ImageUrl = "Images/QRimage" + AppState.keyword + ".jpeg";
             Label1.Text = AppState.keyword;
-            Hyperlink.HRef = "http://192.168.101.10:8080/Registration.aspx/" + AppState.keyword;
+            Hyperlink.HRef = System.Configuration.ConfigurationManager.AppSettings["SiteUrl"] + "Registration.aspx/" + AppState.keyword;
         }
 
         public void RefreshStudentTabel()
@@ -106,7 +106,7 @@ namespace CIT216_Final_Project
 
         public void ExcleFileSaver()
         {
-            using (SpreadsheetDocument document = SpreadsheetDocument.Create(@"E:\دراسة\DDC\الترم 4\CIT216\Files\mytest.xlsx", SpreadsheetDocumentType.Workbook))
+            using (SpreadsheetDocument document = SpreadsheetDocument.Create(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, System.Configuration.ConfigurationManager.AppSettings["WorkbookPath"]), SpreadsheetDocumentType.Workbook))
             {
                 WorkbookPart wbPart = document.AddWorkbookPart();
                 wbPart.Workbook = new Workbook();

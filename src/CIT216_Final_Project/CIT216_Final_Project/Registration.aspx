@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Registration.aspx.cs" Inherits="CIT216_Final_Project.Registration" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Registration.aspx.cs" Inherits="CIT216_Final_Project.Registration" ClientTarget="downlevel" %>
 
 <!DOCTYPE html>
 <html>

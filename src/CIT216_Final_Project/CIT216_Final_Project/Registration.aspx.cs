@@ -13,6 +13,8 @@ namespace CIT216_Final_Project
             string x = System.Web.HttpContext.Current.Request.Url.ToString();
             x = x.Remove(0, x.LastIndexOfAny("/".ToCharArray()) + 1);
 
+            form1.Action = Request.RawUrl;
+
             if (x == AppState.keyword)
             {
                 MultiView1.ActiveViewIndex = 0;
@@ -25,12 +27,14 @@ namespace CIT216_Final_Project
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            if (Page.IsValid == false)
+                return;
             Student s = new Student();
             s.id = TextBox1.Text;
             s.name = TextBox2.Text;
             s.Time = DateTime.Now.ToString();
             AppState.ListOfStudent.Add(s);
-            Response.Redirect("http://192.168.101.10:8080/Result.aspx");
+            Response.Redirect(System.Configuration.ConfigurationManager.AppSettings["SiteUrl"] + "Result.aspx");
         }
 
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
