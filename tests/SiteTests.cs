@@ -19,7 +19,7 @@ namespace CIT216_Final_Project.Tests
         {
             // A phone's browser, to which Mono sends client script
             Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (Linux; Android 14) AppleWebKit/537.36 Chrome/120.0 Mobile Safari/537.36");
-            for (int i = 0; Main == null; i++)
+            for (int i = 0; Main == null && i < 60; i++)
             {
                 Thread.Sleep(1000);
                 try
@@ -28,7 +28,7 @@ namespace CIT216_Final_Project.Tests
                     if (response.StatusCode == HttpStatusCode.OK)
                         Main = response.Content.ReadAsStringAsync().Result;
                 }
-                catch (AggregateException) when (i < 60) { }
+                catch (AggregateException) { }
             }
         }
 
