@@ -106,7 +106,10 @@ namespace CIT216_Final_Project.Tests
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.Equal(site.Client.BaseAddress + "Result.aspx", response.Headers.Location.ToString());
             Assert.Equal(HttpStatusCode.OK, site.Client.GetAsync(response.Headers.Location).Result.StatusCode);
-            Assert.Matches("<td>123456789</td><td>Alice</td><td>[^<]+</td>", site.PostMain("__EVENTTARGET", "Timer2"));
+            Register("555555555", "Tom & Jerry <3");
+            string table = site.PostMain("__EVENTTARGET", "Timer2");
+            Assert.Matches("<td>123456789</td><td>Alice</td><td>[^<]+</td>", table);
+            Assert.Contains("<td>555555555</td><td>Tom &amp; Jerry &lt;3</td>", table);
         }
 
         [Fact]

@@ -73,8 +73,8 @@ namespace CIT216_Final_Project
                 System.Web.UI.WebControls.TableCell TC2 = new System.Web.UI.WebControls.TableCell();
                 System.Web.UI.WebControls.TableCell TC3 = new System.Web.UI.WebControls.TableCell();
                 System.Web.UI.WebControls.TableCell TC4 = new System.Web.UI.WebControls.TableCell();
-                TC2.Text = AppState.ListOfStudent[i].id;
-                TC3.Text = AppState.ListOfStudent[i].name;
+                TC2.Text = HttpUtility.HtmlEncode(AppState.ListOfStudent[i].id);
+                TC3.Text = HttpUtility.HtmlEncode(AppState.ListOfStudent[i].name);
                 TC4.Text = AppState.ListOfStudent[i].Time;
                 TR1.Cells.Add(TC2);
                 TR1.Cells.Add(TC3);
