@@ -10,12 +10,12 @@ namespace CIT216_Final_Project
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string x = System.Web.HttpContext.Current.Request.Url.ToString();
-            x = x.Remove(0, x.LastIndexOfAny("/".ToCharArray()) + 1);
+            string linkKeyword = System.Web.HttpContext.Current.Request.Url.ToString();
+            linkKeyword = linkKeyword.Remove(0, linkKeyword.LastIndexOfAny("/".ToCharArray()) + 1);
 
             form1.Action = Request.RawUrl;
 
-            if (x == AppState.keyword)
+            if (linkKeyword == AppState.keyword)
             {
                 MultiView1.ActiveViewIndex = 0;
             }
